@@ -12,7 +12,7 @@ namespace MithrixDeflect {
     [BepInPlugin("evrotor.mithrixdeflect", "Mithrix Deflect", "1.0.1")]
     public class Plugin : BaseUnityPlugin {
         internal static ManualLogSource Log;
-        internal static ConfigEntry<bool> Taunt, Extra;
+        internal static ConfigEntry<bool> Taunt, Husk;
         internal static ConfigEntry<string> Lines;
 
         internal const string DefaultLines =
@@ -32,7 +32,7 @@ namespace MithrixDeflect {
             Log = Logger;
             Taunt  = Config.Bind("Mithrix", "Taunt in chat", true, "Mithrix mocks you in chat when he deflects the Tricorn.");
             Lines  = Config.Bind("Mithrix", "Taunt lines", DefaultLines, "Lines he picks from at random, separated by |");
-            Extra  = Config.Bind("Misc",    "Spent Nullifier leaves a husk", true, "");
+            Husk   = Config.Bind("Misc",    "Spent Nullifier leaves a husk", true, "");
             new Harmony("evrotor.mithrixdeflect").PatchAll(typeof(Plugin).Assembly);
         }
 
@@ -67,7 +67,7 @@ namespace MithrixDeflect {
 
         static void Prefix(Inventory __instance, ref EquipmentIndex newEquipmentIndex) {
             try {
-                if (!Plugin.Extra.Value || !NetworkServer.active) return;
+                if (!Plugin.Husk.Value || !NetworkServer.active) return;
                 // Only clearing the slot is handled, so swapping to another equipment never makes
                 // a husk.
                 if (newEquipmentIndex != EquipmentIndex.None) return;

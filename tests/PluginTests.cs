@@ -47,7 +47,7 @@ public class PluginTests {
     public void HuskReplacesOnlyAClearedNullifierOnTheServer() {
         EquipmentIndex Clear(bool server, bool on, EquipmentIndex held) {
             NetworkServer.active = server;
-            Plugin.Extra.Value = on;
+            Plugin.Husk.Value = on;
             var inventory = new Inventory { currentEquipmentIndex = held };
             inventory.SetEquipmentIndex(None, false);
             return inventory.currentEquipmentIndex;
