@@ -5,7 +5,7 @@ using RoR2;
 using UnityEngine;
 using UnityEngine.Networking;
 
-new GameObject("BepInEx").AddComponent<MithrixDeflect.Plugin>();
+new GameObject().AddComponent<MithrixDeflect.Plugin>();
 NetworkServer.active = true;
 var husk = DLC1Content.Equipment.BossHunterConsumed;
 EquipmentDef[] defs = [new() { name = "BossHunter" }, new() { name = "Nullifier" }, husk];

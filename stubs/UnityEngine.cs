@@ -12,8 +12,6 @@ namespace UnityEngine {
     public class MonoBehaviour : Object { }
 
     public class GameObject : Object {
-        public GameObject(string name) => this.name = name;
-
         public T AddComponent<T>() where T : MonoBehaviour, new() {
             var component = new T();
             typeof(T).GetMethod("Awake", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(component, null);

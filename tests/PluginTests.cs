@@ -14,7 +14,7 @@ public class PluginTests {
     static PluginTests() {
         Directory.CreateDirectory("BepInEx/config");
         File.WriteAllText("BepInEx/config/evrotor.mithrixdeflect.cfg", "[Mithrix]\nTaunt in chat = false\nTaunt lines = Die.");
-        new GameObject("BepInEx").AddComponent<Plugin>();
+        new GameObject().AddComponent<Plugin>();
         EquipmentCatalog.SetEquipmentDefs([new() { name = "BossHunter" }, new() { name = "Nullifier" }, Husk]);
         Run.instance = new Run();
     }
