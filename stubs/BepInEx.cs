@@ -26,10 +26,12 @@ namespace BepInEx.Configuration {
     public class ConfigEntry<T> { public T Value { get; set; } }
 
     public class ConfigFile(string path) {
+        private readonly string[] lines = File.Exists(path) ? File.ReadAllLines(path) : [];
+
         public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, string description) {
             var entry = new ConfigEntry<T> { Value = defaultValue };
             string at = "";
-            foreach (var line in File.Exists(path) ? File.ReadAllLines(path) : []) {
+            foreach (var line in lines) {
                 if (line.StartsWith('[')) at = line.Trim(' ', '[', ']');
                 else if (at == section && line.Split('=', 2) is [var k, var v] && k.Trim() == key)
                     entry.Value = (T)Convert.ChangeType(v.Trim(), typeof(T));
